@@ -209,6 +209,7 @@ public class BuyItem : MonoBehaviour {
             bt_buy_item[check_use_item[i]].GetComponent<Image>().sprite = sp_bt_equip[0];
             bt_buy_item[check_use_item[i]].enabled = true;
             check_use_item[i] = -1;
+            PlayerPrefs.SetInt(name_item + "use_" + i, -1);
         }
     }
 

@@ -19,6 +19,7 @@ public class GM_Coin : MonoBehaviour
     {
         // The saved balance defaults to 10 coins the first time the game is run.
         return_coin = PlayerPrefs.GetInt("coin", 10);
+        cur_coin = return_coin;
         txt_coin.text = return_coin.ToString();
     }
 
@@ -44,6 +45,7 @@ public class GM_Coin : MonoBehaviour
     public void TruCoin(int coin)
     {
         return_coin -= coin;
+        cur_coin -= coin;
         txt_coin.text = return_coin.ToString();
         PlayerPrefs.SetInt("coin", return_coin);
         PlayerPrefs.Save();

@@ -43,7 +43,7 @@ public class GM_Loading : MonoBehaviour
             }
         }
 
-        SceneManager.LoadSceneAsync(sceneName);
+        asyncOperation = SceneManager.LoadSceneAsync(sceneName);
     }
 
     public void AllowSceneActive()

@@ -45,7 +45,7 @@ namespace UnityEngine
 
         public static void Reset()
         {
-            foreach (var g in objects) g.destroyed = true;
+            foreach (var c in objects.SelectMany(g => g.components.Append<Object>(g))) c.destroyed = true;
             objects.Clear(); routines.Clear(); invokes.Clear(); operations.Clear();
             PlayerPrefs.values.Clear(); Resources.prefabs.Clear(); Input.keys.Clear();
             time = 0; frame = 0; pending = null; dragged = null; Quit = false; Errors = 0;

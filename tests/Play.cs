@@ -72,7 +72,7 @@ public abstract class Fight : Play
             {
                 // The punch lands six frames on, when the hero has stepped 0.1 toward it.
                 float edge = Math.Abs(X(m) + 6 * (X(m) - last[m]) - X(Hero)) - 0.4f;
-                if (edge > 1.47f || perfect && edge < 1.23f || Anim(Hero.gameObject) != "stand") continue;
+                if (edge > 1.47f || perfect && edge < 1.23f || !Anim(Hero.gameObject).EndsWith("stand")) continue;
                 Do(X(m) > X(Hero) ? "click bt_right" : "click bt_left");
                 return true;
             }

@@ -101,7 +101,7 @@ namespace UnityEngine
             frame++;
             time += FrameTime;
             var op = operations.FirstOrDefault(o => o.allowSceneActivation);
-            if (op != null) { op.isDone = true; LoadScene(op.scene); }
+            if (op != null) LoadScene(op.scene);
             else if (pending != null) LoadScene(pending);
             for (int i = 0; i < objects.Count; i++)
                 foreach (var b in Scripts(objects[i]))
@@ -355,7 +355,6 @@ namespace UnityEngine
     {
         internal string scene;
         public bool allowSceneActivation = true;
-        public bool isDone { get; internal set; }
     }
 
     [AttributeUsage(AttributeTargets.Field)]

@@ -89,7 +89,6 @@ namespace UnityEngine
 
     public class SpriteRenderer : Component
     {
-        public Sprite sprite;
         internal bool visible;
         internal override void Enabled() => visible = false;
     }

@@ -257,12 +257,6 @@ namespace UnityEngine
         internal static void Destroy(Object obj)
         {
             if (!obj) return;
-            if (obj is Component c)
-            {
-                c.gameObject.components.Remove(c);
-                c.destroyed = true;
-                return;
-            }
             var g = (GameObject)obj;
             if (Live(g)) Activate(g, false);
             foreach (var n in Tree(g, false).ToArray())

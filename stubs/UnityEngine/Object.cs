@@ -24,7 +24,7 @@ namespace UnityEngine
 
         public static void Destroy(Object obj) => Engine.Destroy(obj);
 
-        public static void DontDestroyOnLoad(Object obj) => ((obj as Component)?.gameObject ?? (GameObject)obj).kept = true;
+        public static void DontDestroyOnLoad(Object obj) => ((GameObject)obj).kept = true;
     }
 
     public sealed class GameObject : Object

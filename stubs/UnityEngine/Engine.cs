@@ -162,18 +162,18 @@ namespace UnityEngine
             foreach (var n in Tree(g, true).ToArray())
                 foreach (var c in n.components.ToArray())
                 {
-                    if (on) { Wake(c, true); continue; }
+                    if (on) { Wake(c); continue; }
                     if (c is Behaviour b && b.awoken && b.enabled) Call(b, "OnDisable");
                     if (c is MonoBehaviour m) StopCoroutines(m);
                 }
         }
 
-        internal static void Wake(Component c, bool enable)
+        internal static void Wake(Component c)
         {
             c.Enabled();
             if (!(c is MonoBehaviour b)) return;
             if (!b.awoken) { b.awoken = true; Call(b, "Awake"); }
-            if (enable && b.enabled && Live(b.gameObject)) Call(b, "OnEnable");
+            if (b.enabled && Live(b.gameObject)) Call(b, "OnEnable");
         }
 
         internal static bool Call(Behaviour b, string name, object arg = null)

@@ -62,7 +62,7 @@ namespace UnityEngine
         {
             var c = new T { gameObject = this };
             components.Add(c);
-            if (Engine.Live(this)) Engine.Wake(c, true);
+            if (Engine.Live(this)) Engine.Wake(c);
             return c;
         }
 

@@ -99,21 +99,11 @@ namespace UnityEngine
         internal virtual void Enabled() { }
     }
 
+    // The scripts turn only Buttons on and off, so enabled is a plain flag here.
     public class Behaviour : Component
     {
-        bool isEnabled = true;
+        public bool enabled = true;
         internal bool awoken, started;
-
-        public bool enabled
-        {
-            get => isEnabled;
-            set
-            {
-                if (isEnabled == value) return;
-                isEnabled = value;
-                if (Engine.Live(gameObject) && awoken) Engine.Call(this, value ? "OnEnable" : "OnDisable");
-            }
-        }
     }
 
     public class MonoBehaviour : Behaviour

@@ -77,7 +77,7 @@ namespace UnityEngine
 
     public enum RigidbodyType2D { Dynamic, Kinematic, Static }
 
-    public enum ForceMode2D { Force, Impulse }
+    public enum ForceMode2D { Impulse }
 
     public class Rigidbody2D : Component
     {
@@ -86,7 +86,7 @@ namespace UnityEngine
 
         public void AddForceAtPosition(Vector2 force, Vector2 position, ForceMode2D mode)
         {
-            if (bodyType == RigidbodyType2D.Dynamic) velocity += mode == ForceMode2D.Impulse ? force : force * Time.deltaTime;
+            if (bodyType == RigidbodyType2D.Dynamic) velocity += force;
         }
 
         internal void Step(float dt)

@@ -4,6 +4,7 @@ using System;
 using System.Globalization;
 using System.Text;
 using Spine.Unity;
+using Spine.Unity.Examples;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -37,16 +38,34 @@ public static class Program
             Console.WriteLine("no active object " + (w.Length > 1 ? w[1] : "named"));
             return;
         }
+        try
+        {
+            Run(w, target);
+        }
+        catch (Exception e) when (e is ArgumentException || e is IndexOutOfRangeException || e is FormatException)
+        {
+            Console.WriteLine(Usage);
+        }
+    }
+
+    const string Usage = "commands: click NAME, press KEY, wait SECONDS, drag NAME DX DY, send NAME METHOD [ARG], load SCENE, show";
+
+    static void Run(string[] w, GameObject target)
+    {
         switch (w[0])
         {
             case "click": target.GetComponent<Button>()?.Tap(); Engine.Frame(); break;
             case "press": Engine.Press((KeyCode)Enum.Parse(typeof(KeyCode), w[1], true)); break;
             case "wait": Engine.Wait(Number(w[1])); break;
             case "drag": Engine.Drag(target, Number(w[2]), Number(w[3])); break;
-            case "send": target.SendMessage(w[2], w.Length > 3 ? w[3] : null); Engine.Frame(); break;
+            case "send":
+                // A button wired in the Inspector hands a whole number on as an int.
+                target.SendMessage(w[2], w.Length < 4 ? null : int.TryParse(w[3], out var n) ? n : w[3]);
+                Engine.Frame();
+                break;
             case "load": Engine.LoadScene(w[1]); Engine.Frame(); break;
             case "show": Show(); break;
-            default: Console.WriteLine("commands: click NAME, press KEY, wait SECONDS, drag NAME DX DY, send NAME METHOD [ARG], load SCENE, show"); break;
+            default: Console.WriteLine(Usage); break;
         }
     }
 
@@ -69,7 +88,8 @@ public static class Program
         if (g.GetComponent<Animator>() is Animator a && a.GetCurrentAnimatorClipInfo(0).Length > 0)
             s.Append(" anim=" + a.GetCurrentAnimatorClipInfo(0)[0].clip.name);
         if (g.GetComponent<SkeletonAnimator>() is SkeletonAnimator k) s.Append(" skin=" + k.skeleton.Skin);
-        if (g.tag == "hero" || g.tag == "monster") s.Append($" x={g.transform.position.x:0.00}");
+        if (g.tag == "hero" || g.tag == "monster" || g.tag == "MainCamera") s.Append($" x={g.transform.position.x:0.00}");
+        if (g.GetComponent<DraggableTransform>() != null) s.Append($" x={g.transform.position.x:0.00} y={g.transform.position.y:0.00}");
         if (g.transform.localScale.x != 1f && g.GetComponent<iTween>() != null) s.Append($" scale={g.transform.localScale.x:0.00}");
         Console.WriteLine(s);
         for (int c = 0; c < g.transform.childCount; c++)

@@ -324,7 +324,7 @@ namespace UnityEngine
 
     public static class Debug
     {
-        public static void Log(object message) => Console.WriteLine(message);
+        public static void Log(object message) => Console.WriteLine("log: " + message);
     }
 
     public static class Application

@@ -6,9 +6,7 @@ using UnityEngine;
 
 public class Pool
 {
-    internal readonly GameObject prefab;
     internal readonly Stack<GameObject> idle = new Stack<GameObject>();
-    internal Pool(GameObject prefab) { this.prefab = prefab; }
 }
 
 public static class SmartPool
@@ -17,7 +15,7 @@ public static class SmartPool
 
     public static GameObject Spawn(GameObject prefab, Vector3 position, Quaternion rotation)
     {
-        if (!pools.TryGetValue(prefab, out var pool)) pools[prefab] = pool = new Pool(prefab);
+        if (!pools.TryGetValue(prefab, out var pool)) pools[prefab] = pool = new Pool();
         while (pool.idle.Count > 0)
         {
             var reused = pool.idle.Pop();

@@ -268,12 +268,11 @@ namespace UnityEngine
             routines.RemoveAll(r => r.owner.destroyed);
         }
 
-        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator it)
+        internal static void StartCoroutine(MonoBehaviour owner, IEnumerator it)
         {
             var r = new Routine { owner = owner, it = it };
             routines.Add(r);
             Step(r);
-            return new Coroutine();
         }
 
         static void Step(Routine r)

@@ -108,14 +108,12 @@ namespace UnityEngine
 
     public class MonoBehaviour : Behaviour
     {
-        public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
+        public void StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
         public void StopAllCoroutines() => Engine.StopCoroutines(this);
         public void Invoke(string methodName, float time) => Engine.Invoke(this, methodName, time);
     }
 
     public class ScriptableObject : Object { }
-
-    public sealed class Coroutine { }
 
     public class Transform : Component
     {

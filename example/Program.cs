@@ -1,6 +1,7 @@
 // The start: does Unity's part for the scripts in src/. It builds the scenes in code (Scenes.cs),
 // runs the frame loop of the stand-in engine and takes typed commands on standard input.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Text;
 using Spine.Unity;
@@ -42,7 +43,8 @@ public static class Program
         {
             Run(w, target);
         }
-        catch (Exception e) when (e is ArgumentException || e is IndexOutOfRangeException || e is FormatException)
+        catch (Exception e) when (e is ArgumentException || e is IndexOutOfRangeException || e is FormatException
+            || e is KeyNotFoundException)
         {
             Console.WriteLine(Usage);
         }

@@ -116,9 +116,9 @@ public class MenuTests : Play
     {
         Do("load Shop", "send GM_Coin AddCoin 50", "wait 2");
         Assert.Equal("60", Text("txt_coin"));
-        Do("load Drag", "press Q", "drag box 5", "drag box 72 -36", "show");
+        Do("load Drag", "press Q", "drag box 5", "load Nowhere", "drag box 72 -36", "show");
         var said = Said();
-        Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(said, "commands: ").Count);
+        Assert.Equal(3, System.Text.RegularExpressions.Regex.Matches(said, "commands: ").Count);
         Assert.Contains("Main Camera x=0.00", said);
         Assert.Contains("box x=2.00 y=0.50", said);
     }

@@ -53,6 +53,7 @@ namespace UnityEngine
 
         public static void LoadScene(string name)
         {
+            var build = scenes[name];
             pending = null;
             operations.Clear();
             foreach (var g in objects.ToArray())
@@ -60,7 +61,7 @@ namespace UnityEngine
             objects.RemoveAll(g => g.destroyed);
             int first = objects.Count;
             loading++;
-            try { scenes[name](); } finally { loading--; }
+            try { build(); } finally { loading--; }
             Scene = name;
             foreach (var g in objects.Skip(first).Where(g => g.transform.parent == null).ToArray())
                 if (Live(g)) Activate(g, true);

@@ -78,7 +78,8 @@ public class AdsManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Loads a rewarded video under VIDEOID into the shared instance. Only Start calls it.
+    /// Loads a rewarded video under VIDEOID into the shared instance. Start calls it, and so does
+    /// the closed handler, so that a watched video is followed by a fresh one.
     /// </summary>
     private void RequestRewardBasedVideo()
     {
@@ -105,6 +106,7 @@ public class AdsManager : MonoBehaviour
 
     public void HandleRewardBasedVideoClosed(object sender, EventArgs args)
     {
+        this.RequestRewardBasedVideo();
     }
 
     public void HandleRewardBasedVideoRewarded(object sender, Reward args)
@@ -175,6 +177,7 @@ public class AdsManager : MonoBehaviour
     public void DestroyBanner()
     {
         bannerView.Destroy();
+        isLoadAds = false;
     }
 
     

@@ -81,14 +81,11 @@ public class GM_Coin : MonoBehaviour
     }
 
     /// <summary>
-    /// Adds the whole current balance onto the saved value, so calling this after TruCoin or after
-    /// loading in Start counts those coins twice.
+    /// Saves the current balance as it stands, in place of the saved value.
     /// </summary>
     public void saveCoin()
     {
-        int coin = PlayerPrefs.GetInt("coin", 10);
-        coin += return_coin;
-        PlayerPrefs.SetInt("coin", coin);
+        PlayerPrefs.SetInt("coin", return_coin);
         PlayerPrefs.Save();
     }
 

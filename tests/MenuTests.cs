@@ -100,8 +100,7 @@ public class MenuTests : Play
         Assert.Matches("interstitial .* shown(.|\n)*interstitial .* loaded", Said());
         Do("send AdsManager showVideo", "send AdsManager showVideo");
         var said = Said();
-        Assert.Contains("rewarded video shown", said);
-        Assert.Single(System.Text.RegularExpressions.Regex.Matches(said, "video shown"));
+        Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(said, "rewarded video shown").Count);
     }
 
     [Fact]

@@ -66,7 +66,7 @@ public class ShopTests : Play
         Assert.Equal(("15", 15), (Text("txt_coin"), Pref("coin")));
         Do("press C");
         Assert.Equal("16", Text("txt_coin"));
-        Do("wait 0.3");
-        Assert.Equal("25", Text("txt_coin"));
+        Do("wait 0.3", "send GM_Coin saveCoin");
+        Assert.Equal(("25", 25), (Text("txt_coin"), Pref("coin")));
     }
 }

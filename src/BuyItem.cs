@@ -116,6 +116,8 @@ public class BuyItem : MonoBehaviour {
 
     void SetButtonOnClickBtUseItem(UnityEngine.UI.Button button, int i)
     {
+        // A slot is set again on each equip, so its earlier listener goes first.
+        button.onClick.RemoveAllListeners();
         button.onClick.AddListener(() =>
              btUseItem(i)
         );

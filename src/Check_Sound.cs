@@ -27,11 +27,12 @@ public class Check_Sound : MonoBehaviour
         }
     }
     /// <summary>
-    /// Stops the single shared loop channel, whichever clip it holds.
+    /// Stops the single shared loop channel, whichever clip it holds. Like OnEnable, does nothing
+    /// without a GM_Sound instance.
     /// </summary>
     private void OnDisable()
     {
-        if (isLoop)
+        if (isLoop && GM_Sound.ins != null)
         {
             GM_Sound.ins.StopSoundLoop();
         }

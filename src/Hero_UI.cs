@@ -51,7 +51,7 @@ public class Hero_UI : MonoBehaviour
         damage_weapon = new int[weaponCollection.attribute.Length];
         maxAttackWeapon = new int[weaponCollection.attribute.Length];
         img_cooldown_buff = new Image[btBuff.Length];
-        // Buff cooldowns are looked up by button slot, not buff type, so slot 0 always uses 45 s.
+        // Buff cooldowns are looked up by buff type, as weapon cooldowns are.
         time_cooldown_buff = new float[] { 45, 35, 36, 40 };
         img_cooldown_skill = new Image[btSkill.Length];
         time_cooldown_skill = new float[] { 4, 5, 6, 7};
@@ -178,7 +178,7 @@ public class Hero_UI : MonoBehaviour
 
     void useBuff(int i, int i_buff)
     {
-        StartCoroutine(_coolDown(img_cooldown_buff[i], time_cooldown_buff[i]));
+        StartCoroutine(_coolDown(img_cooldown_buff[i], time_cooldown_buff[i_buff]));
         // A buff is used up: its slot and stored count are cleared, but the listener stays until
         // the scene reloads.
         PlayerPrefs.SetInt(Data.name_buff + "use_" + i, -1);

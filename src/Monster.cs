@@ -92,7 +92,7 @@ public class Monster : MonoBehaviour
 
     private void OnEnable()
     {
-        // Subscribed on every enable. GameOver removes it again.
+        // Subscribed on every enable. OnDisable or GameOver removes it again.
         PopupGame.ins.gameover += gameover;
         isDeath = false;
         isHit = false;
@@ -111,6 +111,11 @@ public class Monster : MonoBehaviour
         }
 
         changeStateRun();
+    }
+
+    private void OnDisable()
+    {
+        PopupGame.ins.gameover -= gameover;
     }
 
     private void Start()
@@ -376,7 +381,7 @@ public class Monster : MonoBehaviour
     {
         state = State.IDLE;
         animator.Play("idle_1");
-        // Removed here; OnEnable subscribes again on the next spawn.
+        // Removed here too; OnEnable subscribes again on the next spawn.
         PopupGame.ins.gameover -= gameover;
     }
 }

@@ -67,15 +67,13 @@ public class Hero : MonoBehaviour
         // the hero can attack, state 1 when idle after the miss delay ends.
         if (isAttack)
         {
-            RaycastHit2D hitLeft = Physics2D.Raycast(raycastOrigin.position, Vector2.right, attackRange, LayerMask.GetMask("monster"));
-            // The names are swapped: hitLeft casts right and hitRight casts left, which matches
-            // the +1 and -1 sides passed to checkBarPunch.
-            RaycastHit2D hitRight = Physics2D.Raycast(raycastOrigin.position, Vector2.left, attackRange, LayerMask.GetMask("monster"));
-            if ( hitLeft) {
+            RaycastHit2D hitRight = Physics2D.Raycast(raycastOrigin.position, Vector2.right, attackRange, LayerMask.GetMask("monster"));
+            RaycastHit2D hitLeft = Physics2D.Raycast(raycastOrigin.position, Vector2.left, attackRange, LayerMask.GetMask("monster"));
+            if ( hitRight) {
                 Hero_UI.ins.checkBarPunch(1, 0);
 
             }
-            if ( hitRight) {
+            if ( hitLeft) {
                 Hero_UI.ins.checkBarPunch(-1, 0);
             }
         } else {

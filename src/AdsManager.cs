@@ -49,8 +49,8 @@ public class AdsManager : MonoBehaviour
         // The interstitial is loaded up front so the first ShowInterstitialAd call has an ad
         // ready.
         interstitial = new InterstitialAd(INTERSTITITALID);
-        AdRequest request1 = new AdRequest.Builder().Build();
-        interstitial.LoadAd(request1);
+        AdRequest interstitialRequest = new AdRequest.Builder().Build();
+        interstitial.LoadAd(interstitialRequest);
 
         // RewardBasedVideoAd is a shared instance. The handlers are attached once, before the
         // first request.
@@ -198,8 +198,8 @@ public class AdsManager : MonoBehaviour
         // Waits half a second before replacing interstitial with a new, loading instance.
         yield return new WaitForSeconds(0.5f);
         interstitial = new InterstitialAd(INTERSTITITALID);
-        AdRequest request1 = new AdRequest.Builder().Build();
-        interstitial.LoadAd(request1);
+        AdRequest interstitialRequest = new AdRequest.Builder().Build();
+        interstitial.LoadAd(interstitialRequest);
     }
 
     

@@ -42,11 +42,11 @@ public class Bullet : MonoBehaviour
 	{
 		direction = hero_direction;
 		damage = n_damage;
-		Vector3 vi3 = transform.localScale;
+		Vector3 localScale = transform.localScale;
 		// Mirrors the sprite for leftward shots; any direction other than exactly left faces
 		// right.
-		vi3.x = ( direction==Vector2.left) ? -1 : 1;
-		transform.localScale = vi3;
+		localScale.x = ( direction==Vector2.left) ? -1 : 1;
+		transform.localScale = localScale;
 	}
 
 	void OnBecameInvisible()
@@ -71,8 +71,8 @@ public class Bullet : MonoBehaviour
 				// check keeps them from hitting it every frame.
 				if( cur_target != monster) {
 					cur_target = monster;
-					Vector2 vector = new Vector2(direction.x, Random.Range (1f, 1.4f));
-					hit.collider.gameObject.GetComponent<Monster>().TakeDamage(damage, hit.point, vector, eff_bullet);
+					Vector2 force = new Vector2(direction.x, Random.Range (1f, 1.4f));
+					hit.collider.gameObject.GetComponent<Monster>().TakeDamage(damage, hit.point, force, eff_bullet);
 				}
 			}
 			// Only plain bullets are despawned on their first hit; super and non-destroying

@@ -220,8 +220,8 @@ public class Hero : MonoBehaviour
     {
         // The short delay lines the damage up with the thunder effect.
         yield return new WaitForSeconds(0.1f);
-        Vector2 vector = new Vector2(direction.x, Random.Range(1f, 1.4f));
-        col.gameObject.GetComponent<Monster>().TakeDamage(attackDamage, col.transform.position, vector, eff_wp);
+        Vector2 force = new Vector2(direction.x, Random.Range(1f, 1.4f));
+        col.gameObject.GetComponent<Monster>().TakeDamage(attackDamage, col.transform.position, force, eff_wp);
         SmartPool.Spawn(eff_thunder, new Vector2(col.transform.position.x, -0.65f), Quaternion.identity);
     }
     private IEnumerator _buffShield()
@@ -258,9 +258,9 @@ public class Hero : MonoBehaviour
         target = new Vector3((lui * 0.1f) + transform.position.x, transform.position.y, transform.position.z);
         if ( effTakeDamage)
         {
-            Vector2 vector = Random.insideUnitCircle * 0.25f;
-            Vector3 vector2 = this.raycastOrigin.position + new Vector3(vector.x, vector.y, 0f);
-            SmartPool.Spawn(effTakeDamage, vector2, Quaternion.identity);
+            Vector2 offset = Random.insideUnitCircle * 0.25f;
+            Vector3 effPosition = this.raycastOrigin.position + new Vector3(offset.x, offset.y, 0f);
+            SmartPool.Spawn(effTakeDamage, effPosition, Quaternion.identity);
         }
         // Damage is clamped so health stops at exactly 0, which the equality check below needs to
         // trigger Death.

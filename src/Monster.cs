@@ -341,21 +341,21 @@ public class Monster : MonoBehaviour
         isDeath = true;
         isBack = true;
         bar_health.SetActive(false);
-        var num = UnityEngine.Random.Range(1.8f, 3.5f);
+        var knockback = UnityEngine.Random.Range(1.8f, 3.5f);
         // Values 6–9 out of 0–9 give a 4 in 10 chance of a scripted slide of 1.8–3.5 units.
         // Otherwise a physics impulse throws the body.
         if (UnityEngine.Random.Range(0, 10) > 5)
         {
-            var num2 = direction.x > 0f ? 1 : -1;
+            var sign = direction.x > 0f ? 1 : -1;
             animator.Play(anim_die[UnityEngine.Random.Range(0, anim_die.Length)]);
-            target = new Vector3(num2 * num + transform.position.x, transform.position.y, transform.position.z);
+            target = new Vector3(sign * knockback + transform.position.x, transform.position.y, transform.position.z);
         }
         else
         {
             target = Vector3.zero;
             animator.Play("die3");
             rigidBody2D.bodyType = RigidbodyType2D.Dynamic;
-            rigidBody2D.AddForceAtPosition(direction * num, position, ForceMode2D.Impulse);
+            rigidBody2D.AddForceAtPosition(direction * knockback, position, ForceMode2D.Impulse);
         }
 
         GM_Map.ins.MonsterDead();

@@ -25,23 +25,23 @@ public class BuyHero : MonoBehaviour
 
     void Initialize()
     {
-        int temp = selectedHero();
+        int selected = selectedHero();
         price_hero = Data.price_hero;
         name_hero = Data.name_hero;
-        i_hero = temp;
+        i_hero = selected;
         coin = GM_Coin.ins.getCoin();
         // Character 0 is always marked as owned, so there is always at least one playable
         // character.
         PlayerPrefs.SetInt(name_hero + 0, 1);
-        bt_hero[temp].GetComponent<Image>().sprite = sp_select_hero[temp];
+        bt_hero[selected].GetComponent<Image>().sprite = sp_select_hero[selected];
         txt_buyHero = bt_buyHero.transform.GetChild(0).GetComponent<Text>();
         for (int i = 0; i < bt_hero.Length; i++)
         {
-            if (i == temp)
+            if (i == selected)
             {
                 bt_hero[i].GetComponent<Image>().sprite = sp_select_hero[i];
                 hero[i].SetActive(true);
-                changeStateBtBuyHero(temp);
+                changeStateBtBuyHero(selected);
             }
         }
     }
@@ -55,14 +55,14 @@ public class BuyHero : MonoBehaviour
     public void btChoseHero(int i)
     {
         soundClickBT(1);
-        int temp = PlayerPrefs.GetInt(name_hero + i, 0);
+        int owned = PlayerPrefs.GetInt(name_hero + i, 0);
         // i_hero still holds the previous choice here; it is updated only at the end of the
         // method.
         hero[i_hero].SetActive(false);
         hero[i].SetActive(true);
         bt_hero[i_hero].GetComponent<Image>().sprite = sp_hero[i_hero];
         bt_hero[i].GetComponent<Image>().sprite = sp_select_hero[i];
-        if (temp == 0)
+        if (owned == 0)
         {
             txt_buyHero.text = price_hero[i].ToString();
         }

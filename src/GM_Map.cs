@@ -162,7 +162,7 @@ public class GM_Map : MonoBehaviour
     void SpawnMonster(GameObject monster)
     {
         int index = iPosEnemy();
-	    GameObject monsterClone = SmartPool.Spawn (monster, trans_enemy [index].position, Quaternion.identity);
+	    SmartPool.Spawn (monster, trans_enemy [index].position, Quaternion.identity);
     }
 
 
@@ -204,8 +204,7 @@ public class GM_Map : MonoBehaviour
         {
             return new int[1];
         }
-        string[] stringArray = new string[] { string.Empty };
-        stringArray = str.Split(',');
+        string[] stringArray = str.Split(',');
         // Entries must be comma-separated integers without spaces; anything else makes int.Parse
         // throw.
         return System.Array.ConvertAll<string, int>(stringArray, int.Parse);
@@ -237,9 +236,7 @@ public class GM_Map : MonoBehaviour
     {
         // Any spawn point, picked at random; arrPosenemy is not consulted, so two monsters can
         // spawn at the same point.
-        int ii = Random.Range(0, trans_enemy.Length);
-
-        return ii;
+        return Random.Range(0, trans_enemy.Length);
     }
 
     void resetPosEnemy()

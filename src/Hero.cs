@@ -172,7 +172,7 @@ public class Hero : MonoBehaviour
         // Healing has no cap, so health can go above the maximum and the bar fill above 1.
         curentHealth += 10;
         eff_health.SetActive(true);
-        Hero_UI.ins.barHealth((float)curentHealth/ (float)health);
+        Hero_UI.ins.barHealth((float)curentHealth/ health);
     }
 
     public void buffTime()
@@ -270,7 +270,7 @@ public class Hero : MonoBehaviour
         }
         curentHealth -= damage;
 
-        Hero_UI.ins.barHealth( (float)curentHealth / (float)health);
+        Hero_UI.ins.barHealth( (float)curentHealth / health);
 
         if ( curentHealth == 0)
         {
@@ -325,7 +325,7 @@ public class Hero : MonoBehaviour
         Vector2 direction = (facingRight) ? Vector2.right : Vector2.left;
         // Loads the prefab named "weapon_" plus the index; the index is one above the collection
         // slot, and none of these prefabs should be loaded while no weapon is equipped.
-        GameObject bulletClone = SmartPool.Spawn((GameObject)Resources.Load("weapon_" + i_weapon, typeof(GameObject)) as GameObject, trans_thrown.position, Quaternion.identity);
+        GameObject bulletClone = SmartPool.Spawn((GameObject)Resources.Load("weapon_" + i_weapon, typeof(GameObject)), trans_thrown.position, Quaternion.identity);
         bulletClone.GetComponent<Bullet>().setIndexBullet(attackDamage, direction);
     }
 
@@ -335,7 +335,7 @@ public class Hero : MonoBehaviour
 		GM_Sound.ins.PlaySound ("effect", 2);
         // Looks up the projectile by the same random index that chose the perfect animation, so
         // "perfect_0" to "perfect_3" must exist.
-        GameObject bulletClone = SmartPool.Spawn((GameObject)Resources.Load("perfect_" + i_perfect, typeof(GameObject)) as GameObject, trans_thrown.position, Quaternion.identity);
+        GameObject bulletClone = SmartPool.Spawn((GameObject)Resources.Load("perfect_" + i_perfect, typeof(GameObject)), trans_thrown.position, Quaternion.identity);
         bulletClone.GetComponent<Bullet>().setIndexBullet(attackDamage * 2, direction);
     }
 
@@ -351,7 +351,7 @@ public class Hero : MonoBehaviour
 
     public float _getHealth()
     {
-        return (float)curentHealth / (float)health;
+        return (float)curentHealth / health;
     }
 
     void flip()

@@ -15,7 +15,7 @@ public class AdsManager : MonoBehaviour
     public String INTERSTITITALID = "YOUR_INTERSTITIAL_AD_UNIT_ID";
     private bool isLoadAds = false;
 
-    private int num = 0;
+    private int interstitialCount = 0;
 
     public static AdsManager adcontrol;
     private BannerView bannerView;
@@ -187,7 +187,7 @@ public class AdsManager : MonoBehaviour
     public void ShowInterstitialAd()
     {
         Debug.Log("ShowInterstitialAd");
-        num++;
+        interstitialCount++;
         this.interstitial.Show();
         StartCoroutine(_loadInterstitialAd());
     }

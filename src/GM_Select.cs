@@ -46,8 +46,8 @@ public class GM_Select : MonoBehaviour
             txt_level[i].text = (i + 1).ToString();
             // Stars come from "lv_" plus the 0-based index, with a default of 1. The label needs
             // that many child icons.
-            var num = PlayerPrefs.GetInt("lv_" + i, 1);
-            for (int j = 0; j < num; j++)
+            var stars = PlayerPrefs.GetInt("lv_" + i, 1);
+            for (int j = 0; j < stars; j++)
             {
                 txt_level[i].transform.GetChild(j).gameObject.SetActive(true);
                 txt_level[i].transform.GetChild(j).GetComponent<Image>().sprite = sp_star;
